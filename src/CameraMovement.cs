@@ -45,7 +45,8 @@ public class CameraMovement : MonoBehaviour {
     }
 
     public static void MoveCameraByVector(Vector2 movement) {
-        cameraPosition = Camera.main.transform.position;
+        // A local, so a drag in progress keeps the camera position it started from.
+        Vector2 cameraPosition = Camera.main.transform.position;
         float zoomValue = Camera.main.orthographicSize; // camera zoom value based on the zoom level
 
         // Scaled by zoom so panning feels the same speed at every zoom level.
