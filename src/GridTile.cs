@@ -97,7 +97,10 @@ public abstract class GridTile : MonoBehaviour, IPointerEnterHandler, IPointerDo
     }
     public bool TileIsInsideAttackRangeOfSelectedUnit()
     {
-        return true;
+        // Measured as adjacency is: the larger of the x and y differences, up to the unit's range.
+        if (CombatManager.selectedUnit == null) return false;
+        Vector2 unitPosition = CombatManager.selectedUnit.currentTile.position;
+        return Mathf.Abs(unitPosition.x - position.x) <= CombatManager.selectedUnit.range && Mathf.Abs(unitPosition.y - position.y) <= CombatManager.selectedUnit.range;
     }
 
     /// <summary>
