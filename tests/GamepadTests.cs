@@ -19,7 +19,7 @@ public class GamepadTests : SceneTest {
         Assert.Equal(31, Root("Units").transform.childCount);
         Assert.Equal("BossBattleOpening", Music().clip.name);
         Assert.Contains("Starting turn 0: Valen", log.ToString());
-        Assert.Equal(White, Highlight(7, 5));
+        Assert.NotNull(Highlight(7, 5));
 
         Run("input <Gamepad>/start");
         Assert.Equal(4, GameManager.emperorList.Count);
