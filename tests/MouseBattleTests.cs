@@ -9,13 +9,18 @@ public class MouseBattleTests : SceneTest {
         ParkUnits();
     }
 
+    /// <summary>Aldric's Archer at (1, 1), his spent Mercenary at (0, 0), Bob's Soldier at (2, 2).</summary>
+    static Unit PutArcherBesideASpentFriendAndAnEnemy() {
+        Put(UnitOf(0, 0), 1, 1);
+        Put(UnitOf(0, 1), 0, 0);
+        Put(UnitOf(1, 0), 2, 2);
+        UnitOf(0, 1).combatTurnDone = true;
+        return UnitOf(0, 0);
+    }
+
     [Fact]
     public void HoverShowsWhatAClickWouldDo() {
-        Unit archer = UnitOf(0, 0), spent = UnitOf(0, 1), enemy = UnitOf(1, 0);
-        Put(archer, 1, 1);
-        Put(spent, 0, 0);
-        Put(enemy, 2, 2);
-        spent.combatTurnDone = true;
+        PutArcherBesideASpentFriendAndAnEnemy();
 
         Run("hover 1 1");
         Assert.Equal(Green, Highlight(1, 1));
@@ -41,11 +46,7 @@ public class MouseBattleTests : SceneTest {
 
     [Fact]
     public void ClickSelectsAReadyUnitThatBlinksAndClickAgainUnselectsIt() {
-        Unit archer = UnitOf(0, 0), spent = UnitOf(0, 1), enemy = UnitOf(1, 0);
-        Put(archer, 1, 1);
-        Put(spent, 0, 0);
-        Put(enemy, 2, 2);
-        spent.combatTurnDone = true;
+        Unit archer = PutArcherBesideASpentFriendAndAnEnemy();
 
         Run("click 2 2", "click 0 0");
         Assert.Null(CombatManager.selectedUnit);
