@@ -14,7 +14,7 @@ public class ControllerControls : MonoBehaviour {
     void Awake() {
         controls = new ControllerInput();
 
-        controls.Input.StartGame.performed += actionabc => { StartGame(); };
+        controls.Input.StartGame.performed += action => { StartGame(); };
 
         controls.Input.TriggerAction.performed += action => { TriggerAction(); };
         controls.Input.EndTurn.performed += action => { EndTurn(); };

@@ -83,8 +83,8 @@ public static class GridManager
                     int randomX = random.Next(mapLayout.GetLength(0));
                     int randomY = random.Next(mapLayout.GetLength(1));
                     Vector2 randomTile = new Vector2(randomX, randomY);
-                    GridTile map_randomTile = map[randomTile];
-                    if (map_randomTile.isPassable && map_randomTile.unitOnTile == null)
+                    GridTile randomGridTile = map[randomTile];
+                    if (randomGridTile.isPassable && randomGridTile.unitOnTile == null)
                     {
                         SpawnUnitAt(randomTile, CombatManager.unitList[emperorIndex][unitIndex]);
                         break;
