@@ -14,7 +14,7 @@ public class UnitMono : MonoBehaviour {
     /// <summary>
     /// Non-zero means a hit is waiting for its sound before being applied.
     /// </summary>
-    public int isTakingDamage = 0; // if not 0, its the amount to be damaged
+    public int pendingDamage = 0; // if not 0, its the amount to be damaged
 
     private float blinkFrequency = 0.5f;
     private float newBlinkTiming;
@@ -46,9 +46,9 @@ public class UnitMono : MonoBehaviour {
                 // sound and puts the state back to WaitingOnAction.
                 unit.Attack(targetUnit);
                 CheckIfTurnIsOver();
-            } else if (isTakingDamage > 0) {
+            } else if (pendingDamage > 0) {
                 GameManager.SetState(GameState.DoneWithAction);
-                unit.TakeDamage(isTakingDamage);
+                unit.TakeDamage(pendingDamage);
 
                 // handle object destruction
                 if (unit.currentHealth <= 0) {
@@ -60,7 +60,7 @@ public class UnitMono : MonoBehaviour {
                     RefreshHealthBar();
                 }
 
-                isTakingDamage = 0;
+                pendingDamage = 0;
             } else if (isDying) {
                 GameManager.SetState(GameState.DoneWithAction);
                 CombatManager.RemoveUnitFromCombat(unit);
@@ -197,7 +197,7 @@ public class UnitMono : MonoBehaviour {
     public void TakeDamage(int amount) {
         // Stops new commands until the hit sound ends and the damage is applied in Update.
         GameManager.SetState(GameState.WaitingOnAction);
-        isTakingDamage = amount;
+        pendingDamage = amount;
 
         audioSource.volume = normalVolume;
         audioSource.PlayOneShot(hitSound);
