@@ -38,7 +38,7 @@ public class CameraMovement : MonoBehaviour {
 
         // The offset is in viewport units scaled by orthographic size, so a drag moves the same
         // share of the screen at any zoom; vertical is damped by 0.8.
-        Vector2 newPos = new Vector3((clickPosition.x - camPointAtDrag.x) * moveSpeed * zoomValue, (clickPosition.y - camPointAtDrag.y) * moveSpeed * 0.8f * zoomValue);
+        Vector2 newPos = new Vector2((clickPosition.x - camPointAtDrag.x) * moveSpeed * zoomValue, (clickPosition.y - camPointAtDrag.y) * moveSpeed * 0.8f * zoomValue);
         // Keeps the camera centre within 0 and the map size in tiles on each axis; z stays -10 so
         // it stays in front of the map.
         Camera.main.transform.position = new Vector3(Mathf.Clamp(cameraPosition.x + newPos.x, 0, GridManager.mapLayout.GetLength(0)), Mathf.Clamp(cameraPosition.y + newPos.y, 0, GridManager.mapLayout.GetLength(1)), -10f);
@@ -50,7 +50,7 @@ public class CameraMovement : MonoBehaviour {
         float zoomValue = Camera.main.orthographicSize; // camera zoom value based on the zoom level
 
         // Scaled by zoom so panning feels the same speed at every zoom level.
-        Vector2 finalMovementVector = new Vector3(movement.x * moveSpeed * zoomValue, movement.y * moveSpeed * zoomValue);
+        Vector2 finalMovementVector = new Vector2(movement.x * moveSpeed * zoomValue, movement.y * moveSpeed * zoomValue);
         Camera.main.transform.position = new Vector3(Mathf.Clamp(cameraPosition.x + finalMovementVector.x, 0, GridManager.mapLayout.GetLength(0)), Mathf.Clamp(cameraPosition.y + finalMovementVector.y, 0, GridManager.mapLayout.GetLength(1)), -10f);
     }
 }

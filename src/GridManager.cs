@@ -56,7 +56,7 @@ public static class GridManager
         }
 
         // Centres the camera on the grid; 15x9 gives (7, 4).
-        GameObject.Find("Main Camera").transform.transform.position = new Vector3((float)mapLayout.GetLength(0) / 2 - 0.5f, (float)mapLayout.GetLength(1) / 2 - 0.5f, -10);
+        GameObject.Find("Main Camera").transform.position = new Vector3((float)mapLayout.GetLength(0) / 2 - 0.5f, (float)mapLayout.GetLength(1) / 2 - 0.5f, -10);
     }
 
 

@@ -205,7 +205,7 @@ public class UnitMono : MonoBehaviour {
 
     public void RefreshHealthBar() {
         // adjust for structure of square
-        float newPos = ((float)unit.currentHealth / (float)unit.maxHealth - 1f) * 0.76f;
+        float newPos = ((float)unit.currentHealth / unit.maxHealth - 1f) * 0.76f;
         healthBar.position = new Vector3(newPos + gameObject.transform.position.x, healthBar.position.y, healthBar.position.z);
     }
 
