@@ -74,7 +74,7 @@ public static class CombatManager {
     //called from UnitMono when it dies
     public static void RemoveUnitFromCombat(Unit unitToRemove) {
         // Finds the owner's list by comparing the first unit's owner; an emptied list can never
-        // match, so later lists shift into its place in the search.
+        // match and is passed over.
         int counter = 0;
 
         foreach (List<Unit> unitListItem in unitList) {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// The static members give a global (singleton) way to access all music.
 /// 
 /// If we want to play music on other scripts, do something like this: 
-/// - MusicManager.SetMusic(MusicClipName.MainMenuTheme);
+/// - MusicManager.SetMusic(MusicClipName.MainMenu);
 /// </summary>
 public class MusicManager : MonoBehaviour {
     static AudioSource source;
